@@ -53,6 +53,11 @@ namespace QuickTimer {
                 Info.RelayName = string.Format("Relay {0}", i + 1);
                 mPanelInfos[i] = Info;
             }
+            mCom.UpdateConnectionStatus += delegate(string msg) {
+                if (OnConnected != null) {
+                    OnConnected(msg);
+                }
+            };
         }
 
         public void StartCtrl() {

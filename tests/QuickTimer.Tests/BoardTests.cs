@@ -152,6 +152,8 @@ namespace QuickTimer.Tests
             RelayCollectionCtrl ctrl = new RelayCollectionCtrl();
             ctrl.DeviceConfig = Tcp(DeviceConfig.DeviceType.ProXR, mPort);
             ctrl.RelayInfoCollection[0].Duration = TimeSpan.FromSeconds(1);
+            string connection = null;
+            ctrl.OnConnected += delegate(string msg) { connection = msg; };
             ctrl.StartCtrl();
             try
             {
@@ -165,6 +167,7 @@ namespace QuickTimer.Tests
             {
                 ctrl.StopCtrl();
             }
+            Assert.Equal("127.0.0.1:" + mPort + " closed", connection);
         }
     }
 }

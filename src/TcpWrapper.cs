@@ -26,7 +26,8 @@ namespace QuickTimer
         {
             get
             {
-                return mClient.Connected;
+                // A closed TcpClient has no socket left, and its Connected would throw.
+                return mClient.Client != null && mClient.Connected;
             }
         }
 

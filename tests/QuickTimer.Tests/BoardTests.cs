@@ -92,7 +92,7 @@ namespace QuickTimer.Tests
             return cfg;
         }
 
-        private void SendAndReadBack(DeviceConfig cfg, long pattern, long expected, string relaysOn)
+        private void SendAndReadBack(DeviceConfig cfg, long pattern, string relaysOn)
         {
             CommunicationLayer com = new CommunicationLayer();
             com.SetParameters(cfg);
@@ -101,7 +101,7 @@ namespace QuickTimer.Tests
             {
                 Assert.True(com.IsOpen);
                 com.UpdateStatus(pattern);
-                Assert.Equal(expected, com.GetStatus());
+                Assert.Equal(pattern, com.GetStatus());
                 WaitFor("relays on: " + relaysOn);
             }
             finally
@@ -116,7 +116,7 @@ namespace QuickTimer.Tests
         [InlineData(DeviceConfig.DeviceType.R2X, 0x82L, "2 8")]
         public void EachBoardTypeTakesAndReportsAPatternOverTcp(DeviceConfig.DeviceType type, long pattern, string relaysOn)
         {
-            SendAndReadBack(Tcp(type, mPort), pattern, pattern, relaysOn);
+            SendAndReadBack(Tcp(type, mPort), pattern, relaysOn);
         }
 
         [Fact]
@@ -124,7 +124,7 @@ namespace QuickTimer.Tests
         {
             DeviceConfig cfg = new DeviceConfig();
             cfg.PortData.portName = mLink;
-            SendAndReadBack(cfg, 0x0100C001L, 0x0100C001L, "1 15 16 25");
+            SendAndReadBack(cfg, 0x0100C001L, "1 15 16 25");
         }
 
         [Fact]

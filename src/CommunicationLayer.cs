@@ -156,7 +156,7 @@ namespace QuickTimer
                         {
                             // Four reply bytes, lowest first: b1=3, b2=0, b3=0, b4=1 gives 3 +
                             // 16777216 = 16777219.
-                            status = b1 + b2 * 256 + b3 * 256 * 256 + b4 * 256 * 256 * 256;
+                            status = b1 + b2 * 256 + b3 * 256 * 256 + b4 * 256L * 256 * 256;
                         }
 
                         System.Threading.Thread.Sleep(50);

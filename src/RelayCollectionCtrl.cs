@@ -131,10 +131,9 @@ namespace QuickTimer {
                     }
                 }
                 byte b = (byte)(para.GetStatus(n) == emRelayStatus.On ? 1 : 0);
-                // Bit i carries relay i+1 (bit 0 is relay 1). Because the byte is promoted to int
-                // before the shift, bit 31 lands on the sign bit and widens to a negative long.
-                // For example, with only relay 32 on, status is -2147483648, not 2147483648.
-                status += b << i;
+                // Bit i carries relay i+1 (bit 0 is relay 1). The shift is done in long, so with
+                // only relay 32 on, status is 2147483648, as the board reads it back.
+                status += (long)b << i;
             }
             return status;
         }

@@ -112,6 +112,7 @@ namespace QuickTimer.Tests
 
         [Theory]
         [InlineData(DeviceConfig.DeviceType.ProXR, 0x4001A503L, "1 2 9 11 14 16 17 31")]
+        [InlineData(DeviceConfig.DeviceType.ProXR, 0x80000001L, "1 32")]
         [InlineData(DeviceConfig.DeviceType.R8XPro, 0x05L, "1 3")]
         [InlineData(DeviceConfig.DeviceType.R2X, 0x82L, "2 8")]
         public void EachBoardTypeTakesAndReportsAPatternOverTcp(DeviceConfig.DeviceType type, long pattern, string relaysOn)
@@ -154,6 +155,8 @@ namespace QuickTimer.Tests
             ctrl.RelayInfoCollection[0].Duration = TimeSpan.FromSeconds(1);
             string connection = null;
             ctrl.OnConnected += delegate(string msg) { connection = msg; };
+            string error = "";
+            ctrl.UpdateErrorHandler += delegate(string msg) { error += msg; };
             ctrl.StartCtrl();
             try
             {
@@ -168,6 +171,7 @@ namespace QuickTimer.Tests
                 ctrl.StopCtrl();
             }
             Assert.Equal("127.0.0.1:" + mPort + " closed", connection);
+            Assert.Equal("", error);
         }
     }
 }

@@ -88,7 +88,13 @@ namespace QuickTimer
                 mConfig.PortData.portName = comboPortName.Text;
                 mConfig.PortData.baudRate = int.Parse(comboBaud.Text);
                 mConfig.Network.IPAddress = txtIP.Text;
-                mConfig.Network.NetworkPort = int.Parse(txtNetworkPort.Text);
+                // CheckData leaves the port unchecked when the serial link is chosen, so text that
+                // is no number keeps the saved port.
+                int networkPort;
+                if (int.TryParse(txtNetworkPort.Text, out networkPort))
+                {
+                    mConfig.Network.NetworkPort = networkPort;
+                }
                 mConfig.UsingComPort = rdComPort.Checked;
                 mConfig.AldavoDeviceType = (QuickTimer.Data.DeviceConfig.DeviceType)comboBoxDevice.SelectedIndex;
                 mConfig.PauseOff = chkPauseOff.Checked;

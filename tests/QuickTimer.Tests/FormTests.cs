@@ -36,6 +36,15 @@ namespace QuickTimer.Tests
                 Assert.Equal(DeviceConfig.DeviceType.R8XPro, dlg.Config.AldavoDeviceType);
                 Assert.True(dlg.Config.StopOff);
             }
+            using (frmConfig dlg = new frmConfig(original))
+            {
+                dlg.Show();
+                Find<TextBox>(dlg, "txtNetworkPort").Text = "";
+                Find<Button>(dlg, "btnOK").PerformClick();
+
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+                Assert.Equal(2101, dlg.Config.Network.NetworkPort);
+            }
             Assert.True(original.UsingComPort);
             Assert.Equal("127.0.0.1", original.Network.IPAddress);
             Assert.Equal(2101, original.Network.NetworkPort);

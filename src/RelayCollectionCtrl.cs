@@ -156,7 +156,9 @@ namespace QuickTimer {
                     // The send time is stamped when the pattern is queued, not when it is written,
                     // so the 3 s interval is measured from queueing.
                     mLastSendTime = DateTime.Now;
-                    ComStatus.Enqueue(status);
+                    lock (ComStatus) {
+                        ComStatus.Enqueue(status);
+                    }
                 }
                 Thread.Sleep(50);
             }
@@ -205,7 +207,9 @@ namespace QuickTimer {
                     // After a failure the queue is emptied, because stale patterns have no value.
                     // Within three seconds the periodic resend in CheckStatus queues the current
                     // pattern again.
-                    ComStatus.Clear();
+                    lock (ComStatus) {
+                        ComStatus.Clear();
+                    }
                     if (!mIsRuning) {
                         break;
                     }

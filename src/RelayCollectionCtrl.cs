@@ -372,9 +372,9 @@ namespace QuickTimer {
         public void SaveTimer(string strPathName) {
             // This writes the full configuration, including device settings, through the same path
             // as SaveConfig.
-            FileStream fs = new FileStream(strPathName, FileMode.Create);
-            SaveConfig(fs);
-            fs.Close();
+            using (FileStream fs = new FileStream(strPathName, FileMode.Create)) {
+                SaveConfig(fs);
+            }
         }
 
         public void SetPortByPara(DeviceConfig data) {
@@ -433,9 +433,9 @@ namespace QuickTimer {
         }
 
         public void SaveConfig(string strPathName) {
-            FileStream fs = new FileStream(strPathName, FileMode.Create);
-            SaveConfig(fs);
-            fs.Close();
+            using (FileStream fs = new FileStream(strPathName, FileMode.Create)) {
+                SaveConfig(fs);
+            }
         }
 
         public void SaveConfig(Stream stream) {
@@ -452,8 +452,11 @@ namespace QuickTimer {
             Configuration cfg = new Configuration();
             cfg.DeviceConfig = DeviceConfig;
             cfg.PanelInfos.AddRange(mPanelInfos);
-            ser.Serialize(r, cfg, ns);
-            r.Close();
+            try {
+                ser.Serialize(r, cfg, ns);
+            } finally {
+                r.Close();
+            }
 
         }
 

@@ -16,6 +16,7 @@ namespace QuickTimer {
         private volatile bool mIsRuning = false;
         private Thread mUpdateRelayThread;
         private Thread mComThread;
+        private Thread mStartThread;
         private CommunicationLayer mCom =
             new CommunicationLayer();
         private RelaySetting[] mPanelInfos;
@@ -61,8 +62,8 @@ namespace QuickTimer {
         }
 
         public void StartCtrl() {
-            Thread td = new Thread(StartCtrlThread);
-            td.Start();
+            mStartThread = new Thread(StartCtrlThread);
+            mStartThread.Start();
         }
 
         /// <summary>
@@ -79,6 +80,11 @@ namespace QuickTimer {
         }
 
         public void StopCtrl() {
+            // The workers are created on StartCtrl's thread, so it must be done before they can be
+            // stopped.
+            if (mStartThread != null) {
+                mStartThread.Join();
+            }
             mIsRuning = false;
             if (mUpdateRelayThread != null) {
                 // Each thread gets 2 s to see mIsRuning go false and leave its loop. Each loop

@@ -348,9 +348,9 @@ namespace QuickTimer {
         }
         public bool LoadTimer(string strPathName) {
             try {
-                Stream ay = new FileStream(strPathName, FileMode.Open);
-                var ret = LoadTimer(ay);
-                ay.Close();
+                Stream fs = new FileStream(strPathName, FileMode.Open);
+                var ret = LoadTimer(fs);
+                fs.Close();
                 return ret;
             } catch (System.Exception) {
                 return false;
@@ -393,9 +393,9 @@ namespace QuickTimer {
 
         public bool LoadConfig(string strPathName) {
             try {
-                Stream ay = new FileStream(strPathName, FileMode.Open);
-                var ret = LoadConfig(ay);
-                ay.Close();
+                Stream fs = new FileStream(strPathName, FileMode.Open);
+                var ret = LoadConfig(fs);
+                fs.Close();
                 return ret;
             } catch (System.Exception) {
                 return false;

@@ -276,7 +276,7 @@ namespace QuickTimer
                             // Only the low eight bits are sent, so 0x1FF goes out as 0xFF.
                             WriteByte((byte)status);
                             System.Threading.Thread.Sleep(80);
-                            byte b = ReadByte();
+                            ReadByte();
                         }
                         break;
                     case QuickTimer.Data.DeviceConfig.DeviceType.R2X:

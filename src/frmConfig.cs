@@ -62,7 +62,7 @@ namespace QuickTimer
             GetComBaudRate(baudrateList);
             for (int i = 0; i < baudrateList.Count; i++)
             {
-                comboBaud.Items.Add((string)baudrateList[i]);
+                comboBaud.Items.Add(baudrateList[i]);
             }
         }
 
@@ -138,7 +138,7 @@ namespace QuickTimer
 
             try
             {
-                IPAddress ipAddress = IPAddress.Parse(ip);
+                IPAddress.Parse(ip);
             }
             catch
             {

@@ -378,9 +378,7 @@ namespace QuickTimer {
         public void SaveTimer(string strPathName) {
             // This writes the full configuration, including device settings, through the same path
             // as SaveConfig.
-            using (FileStream fs = new FileStream(strPathName, FileMode.Create)) {
-                SaveConfig(fs);
-            }
+            SaveConfig(strPathName);
         }
 
         public void SetPortByPara(DeviceConfig data) {
